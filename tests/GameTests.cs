@@ -55,15 +55,21 @@ public class GameTests
     }
 
     [Fact]
-    public void Sword_shows_at_the_sprite_and_another_attack_while_it_is_out_does_nothing()
+    public void Sword_shows_at_the_sprite_hits_once_a_swing_and_is_put_away_after_attackduration()
     {
         var movement = Player(0).GetComponent<Movement>();
         var sword = Field<GameObject>(movement, "sword");
-        Do("0 look 1 0", "wait 0.1", "0 attack", "0 attack");
+        var enemy = Enemy(-1, 0);
+        Do("0 look 1 0", "wait 0.1", "0 attack", "0 attack", "wait 0.1");
         Assert.True(sword.activeSelf);
         Near(-2.063f, sword.transform.position.x);
         Near(1, sword.transform.up.x);
         Assert.Equal(1, movement.sword_sound.plays);
+        Assert.Equal(50, enemy.en_health);
+        Do("wait 0.4");
+        Assert.False(sword.activeSelf);
+        Do("0 attack", "wait 0.1");
+        Assert.Equal(0, Count("enemy"));
     }
 
     [Fact]

@@ -152,6 +152,12 @@ namespace UnityEngine
         {
             if (routine.MoveNext()) PlayerLoop.routines.Add((routine, PlayerLoop.Until(routine)));
         }
+        public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
+        IEnumerator Later(string methodName, float time)
+        {
+            yield return new WaitForSeconds(time);
+            PlayerLoop.Send(this, methodName);
+        }
     }
 
     public class Rigidbody2D : Component { public Vector2 linearVelocity; }

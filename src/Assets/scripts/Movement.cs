@@ -103,6 +103,7 @@ public class Movement : MonoBehaviour
         sword_sound.Play();             //play sound for the sword
         sword.transform.position = sprite.transform.position; //set the position and rotation of the sword according to player 
         sword.transform.rotation = sprite.transform.rotation;
+        Invoke(nameof(deactivateSword), attackduration);
     }
     public void deactivateSword() //function to deactivete the sword after the attack
     {
