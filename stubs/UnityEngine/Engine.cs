@@ -100,7 +100,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (var c in original.components) c.CopyTo(copy);
-            foreach (var b in copy.components.OfType<MonoBehaviour>()) PlayerLoop.Send(b, "Awake");
+            PlayerLoop.SendAll(copy, "Awake");
             return copy;
         }
         public static void Destroy(GameObject obj) => PlayerLoop.objects.Remove(obj);
@@ -183,6 +183,11 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Console.Error.WriteLine($"{b.GetType().Name}.{message}: {e.InnerException}"); }
         }
 
+        internal static void SendAll(GameObject o, string message, params object[] args)
+        {
+            foreach (var b in o.components.OfType<MonoBehaviour>().ToArray()) Send(b, message, args);
+        }
+
         public static void Frame(float dt)
         {
             Time.deltaTime = dt;
@@ -213,8 +218,8 @@ namespace UnityEngine
                     if (MathF.Abs(d.x) >= (a.size.x + b.size.x) / 2 || MathF.Abs(d.y) >= (a.size.y + b.size.y) / 2) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
-                    foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToArray()) Send(m, "OnTriggerEnter2D", b);
-                    foreach (var m in b.gameObject.components.OfType<MonoBehaviour>().ToArray()) Send(m, "OnTriggerEnter2D", a);
+                    SendAll(a.gameObject, "OnTriggerEnter2D", b);
+                    SendAll(b.gameObject, "OnTriggerEnter2D", a);
                 }
             touching = now;
         }
