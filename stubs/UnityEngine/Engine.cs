@@ -44,7 +44,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float f) => new(a.x * f, a.y * f, a.z * f);
-        public Vector3 normalized => Into(N.Vector3.Normalize(From(this)));
         internal static N.Vector3 From(Vector3 v) => new(v.x, v.y, v.z);
         internal static Vector3 Into(N.Vector3 v) => new(v.X, v.Y, v.Z);
     }

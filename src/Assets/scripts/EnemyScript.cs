@@ -40,8 +40,6 @@ public class EnemyScript : MonoBehaviour
         }
         else { cur_player = player2; }
          
-        Vector3 movementoftheplayer = (cur_player.transform.position - transform.position).normalized; // get movement of player and provide direction 
-
         if(stuncd < 0)
         {
             transform.position = Vector2.MoveTowards(transform.position, cur_player.transform.position, speed * Time.deltaTime);

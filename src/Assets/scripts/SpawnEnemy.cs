@@ -71,7 +71,7 @@ public class SpawnEnemy : MonoBehaviour
         float distance = Random.Range(minDistance, maxDistance);
         float angle = Random.Range(0f, 360f);
         Vector3 spownercoords = transform.position + new Vector3(Mathf.Cos(angle) * distance, Mathf.Sin(angle) * distance, 0);
-        GameObject currentlySpawned = Instantiate(enemy, spownercoords, Quaternion.identity); //spawn an enemy
+        Instantiate(enemy, spownercoords, Quaternion.identity); //spawn an enemy
         enemiesSpawned += 1;
     }
     void wave_change() //next wave preparation
