@@ -1,4 +1,4 @@
-// The jobs of shared/JOBS.md, played through Play's scene, the stand-in's frame loop and typed lines.
+// The game played through Play's scene, the stand-in's frame loop and typed lines: one test for each thing a player can do or meet.
 // One class: the engine is static, one scene at a time.
 using System.IO;
 using System.Reflection;
